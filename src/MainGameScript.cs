@@ -3286,8 +3286,7 @@ public class MainGameScript : MonoBehaviour
 			// Only when none is available does it reshuffle the board.
 			if(nomore)
 			{
-				// This branch compares against pu1base from the level settings, not against zero.
-				if(pu1 == pu1base)
+				if(pu1>0)
 				{
 					hintJewel.transform.rotation = Quaternion.Euler(new Vector3(0,0,180));
 					hintJewel.transform.position = new Vector3(-28.5f, -35.7f, -3);	

@@ -15,7 +15,7 @@ public class amulet : MonoBehaviour {
 		if(mgs.getIsWin() || mgs.getIsLose()) return;
 		if(!mgs.getisplaying() || mgs.getIsPaused()) return;
 		
-		if(mgs.getPuType()!=MainGameScript.puKind.amulet)return;
+		if(mgs.getPuType()!=powerups.puType.none)return;
 		
 		float THRESHOLD = mgs.getAmuletFull();
 		float cnt = mgs.getAmuletCnt();

@@ -41,7 +41,8 @@ public class fs : MonoBehaviour {
 	private int pubesar=0;
 	
 	public void createLoc(){
-		
+		// Makes the save folder on a first run; nothing happens when it exists.
+		Directory.CreateDirectory(Application.persistentDataPath);
 	}
 	
 	/// <summary>

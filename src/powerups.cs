@@ -88,8 +88,8 @@ public class powerups : MonoBehaviour {
 				target.tut.tutClose();
 			}
 				
-			// pu1 has no stock check, so it can always be armed. pu2 to pu4 refuse when their
-			// count is 0.
+			// Like pu2 to pu4, pu1 refuses when its count is 0.
+			if(target.getPu1() == 0) return;
 			target.setPuType(theType);
 
 			
@@ -239,7 +239,7 @@ public class powerups : MonoBehaviour {
 					continue;
 				}
 				
-				if(board[i, j].getStatus() == tile.tileStatus.normal){
+				if(board[i, j].getStatus() == tile.tileStatus.idle){
 				}
 			}			
 		}			
@@ -263,7 +263,7 @@ public class powerups : MonoBehaviour {
 							if(board[x, y].getJewel() == null){
 								continue;
 							}
-							if(board[x, y].getStatus() == tile.tileStatus.normal){
+							if(board[x, y].getStatus() == tile.tileStatus.idle){
 								if(board[x, y].getJewel().getVariant() == jewel.jewelVariant.item){									
 								}
 								else{	
@@ -347,7 +347,7 @@ public class powerups : MonoBehaviour {
 				
 				// Only normal, non-item gems are cleared, while the effect in the first pass also
 				// plays on items.
-				if(board[i, posy].getStatus() == tile.tileStatus.normal){
+				if(board[i, posy].getStatus() == tile.tileStatus.idle){
 					if(board[i, posy].getJewel().getVariant() == jewel.jewelVariant.item){											
 					}
 					else{
@@ -398,7 +398,7 @@ public class powerups : MonoBehaviour {
 					if(board[x, y].getJewel() == null){
 						continue;
 					}
-					if(board[x, y].getStatus() == tile.tileStatus.normal){
+					if(board[x, y].getStatus() == tile.tileStatus.idle){
 						if(board[x, y].getJewel().getVariant() != jewel.jewelVariant.item){											
 							
 							if(board[x, y].getJewelType() == thejewel1.getJewelType()){
@@ -474,7 +474,7 @@ public class powerups : MonoBehaviour {
 						continue;
 					}	
 					
-					if(board[i, posy].getStatus() == tile.tileStatus.normal){
+					if(board[i, posy].getStatus() == tile.tileStatus.idle){
 						if (thejewel.getVariant() == jewel.jewelVariant.item){							
 						}
 						else{
@@ -495,7 +495,7 @@ public class powerups : MonoBehaviour {
 						continue;
 					}		
 					
-					if(board[posx, i].getStatus() == tile.tileStatus.normal){
+					if(board[posx, i].getStatus() == tile.tileStatus.idle){
 						if (thejewel.getVariant() == jewel.jewelVariant.item){							
 						}
 						else{	
