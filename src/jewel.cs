@@ -200,15 +200,30 @@ public class jewel : MonoBehaviour {
 		
 		if(inLine() || other.inLine()){
 			MainGameScript.Instance.resetCascade();
-		}else{
+		}else if(held() && other.held()){
 			slide(t1, 0.3f, 0f, EaseType.EaseOutQuad);
 			other.slide(t2, 0.3f, 0f, EaseType.EaseOutQuad);
 			yield return new WaitForSeconds(0.3f);
 		}
-		t1.setStatus(tile.tileStatus.idle);
-		t2.setStatus(tile.tileStatus.idle);
-		land();
-		other.land();
+		rest();
+		other.rest();
+	}
+	
+	/// <summary>
+	/// True while this jewel still stands on its tile; a power-up may clear it on the way.
+	/// </summary>
+	private bool held(){
+		return thetile.getJewel() == this && thetile.getStatus() != tile.tileStatus.empty;
+	}
+	
+	/// <summary>
+	/// Come to rest: the tile turns idle, and an item or stone on row 0 leaves the board.
+	/// </summary>
+	private void rest(){
+		if(held()){
+			thetile.setStatus(tile.tileStatus.idle);
+			land();
+		}
 	}
 	
 	/// <summary>
@@ -263,8 +278,7 @@ public class jewel : MonoBehaviour {
 		slide(target, time, delay, bounce ? EaseType.EaseOutBack : EaseType.EaseOutQuad);
 		yield return new WaitForSeconds(delay+time);
 		bounce = false;
-		target.setStatus(tile.tileStatus.idle);
-		land();
+		rest();
 	}
 	
 	/// <summary>
@@ -289,7 +303,9 @@ public class jewel : MonoBehaviour {
 	
 	public IEnumerator moveComplete(float delay){
 		yield return new WaitForSeconds(delay);
-		thetile.setStatus(tile.tileStatus.idle);
+		if(held()){
+			thetile.setStatus(tile.tileStatus.idle);
+		}
 	}
 	
 	public void matchAnim(){

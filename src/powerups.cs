@@ -384,7 +384,8 @@ public class powerups : MonoBehaviour {
 
 
 
-		mgs.createMatch1(thejewel1);
+		// An item is never cleared by a power-up, or it could no longer be collected.
+		if(thejewel1.getVariant() != jewel.jewelVariant.item) mgs.createMatch1(thejewel1);
 		mgs.createPuFx(thejewel1, 3);
 		
 		soundmanager.Instance.pu4.Play();
