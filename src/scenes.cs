@@ -117,17 +117,15 @@ public class scenes {
 		btn(t, "btnClose", buttons.buttonType.tutorial);
 		m.tut = t;
 		
-		// the clickable HUD sits off the board, whose tile (i, j) lies at (6i, 6j): the amulet and
-		// power-ups below it, where the level's hint points at them
+		// the clickable HUD sits left of the board, whose tile (i, j) lies at (6i, 6j)
 		m.btnOptions = btn(null, "btnOptions", buttons.buttonType.optionlvl);
 		m.btnOptions.transform.position = new Vector3(-50, 40, 0);
 		m.theAmulet = add<amulet>(null, "theAmulet");
-		m.theAmulet.transform.position = new Vector3(-9, -30, 0);
-		Vector3[] pus = { new Vector3(-28.5f, -35.7f, 0), new Vector3(-18.6f, -33, 0), new Vector3(7, -33, 0), new Vector3(18, -33, 0) };
+		m.theAmulet.transform.position = new Vector3(-47, 14, 0);
 		for(int k = 1; k <= 4; k++){
 			powerups p = add<powerups>(null, "thePu" + k);
 			p.theType = (powerups.puType)k;
-			p.transform.position = pus[k - 1];
+			p.transform.position = new Vector3(5 * k - 56, -34, 0);
 			set(m, p.name, p);
 		}
 		
