@@ -3289,7 +3289,7 @@ public class MainGameScript : MonoBehaviour
 				if(pu1>0)
 				{
 					hintJewel.transform.rotation = Quaternion.Euler(new Vector3(0,0,180));
-					hintJewel.transform.position = new Vector3(-28.5f, -35.7f, -3);	
+					hintJewel.transform.position = new Vector3(-49.5f, -34, -3);	
 					
 					yield return new WaitForSeconds(2f);
 					hintJewel.transform.position = new Vector3(0,-40,0);
@@ -3298,7 +3298,7 @@ public class MainGameScript : MonoBehaviour
 				else if(pu2>0)
 				{
 					hintJewel.transform.rotation = Quaternion.Euler(new Vector3(0,0,180));
-					hintJewel.transform.position = new Vector3(-18.6f, -33, -3);	
+					hintJewel.transform.position = new Vector3(-44.5f, -34, -3);	
 					
 					yield return new WaitForSeconds(2f);
 					hintJewel.transform.position = new Vector3(0,-40,0);
@@ -3307,7 +3307,7 @@ public class MainGameScript : MonoBehaviour
 				else if(pu3>0)
 				{
 					hintJewel.transform.rotation = Quaternion.Euler(new Vector3(0,0,180));
-					hintJewel.transform.position = new Vector3(7f, -33, -3);	
+					hintJewel.transform.position = new Vector3(-39.5f, -34, -3);	
 					
 					yield return new WaitForSeconds(2f);
 					hintJewel.transform.position = new Vector3(0,-40,0);
@@ -3316,7 +3316,7 @@ public class MainGameScript : MonoBehaviour
 				else if(pu4>0)
 				{
 					hintJewel.transform.rotation = Quaternion.Euler(new Vector3(0,0,180));
-					hintJewel.transform.position = new Vector3(18f, -33, -3);	
+					hintJewel.transform.position = new Vector3(-34.5f, -34, -3);	
 					
 					yield return new WaitForSeconds(2f);
 					hintJewel.transform.position = new Vector3(0,-40,0);
@@ -3325,7 +3325,7 @@ public class MainGameScript : MonoBehaviour
 				else if(amuletcnt == amuletfull && theAmulet.gameObject.layer==2)
 				{
 					hintJewel.transform.rotation = Quaternion.Euler(new Vector3(0,0,180));
-					hintJewel.transform.position = new Vector3(-9f, -30, -3);	
+					hintJewel.transform.position = new Vector3(-45.5f, 14, -3);	
 					
 					yield return new WaitForSeconds(2f);
 					hintJewel.transform.position = new Vector3(0,-40,0);
