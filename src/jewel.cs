@@ -81,8 +81,6 @@ public class jewel : MonoBehaviour {
 	
 	public void setIsChoosed(bool p){
 		isChoosed = p;
-		// The chosen jewel is drawn a little larger.
-		transform.localScale = p ? new Vector3(1.2f,1.2f,1) : new Vector3(1,1,1);
 	}
 	
 	public void setBounce(){

@@ -218,6 +218,18 @@ public class level : game {
 		noErrors();
 	}
 
+	// Power-up 4 fired on the item clears its colour and leaves the item to be collected.
+	[Fact]
+	public void powerUpFourLeavesTheItem(){
+		play("0\n0\n0\n1\n0");
+		jewel item = board[5, 10].getJewel();
+		click("thePu4", 0);
+		press(30, 60, 3);
+		Assert.False(cleared(item));
+		Assert.Equal("1", text("MainGameScript/txtItemCnt"));
+		noErrors();
+	}
+
 	[Fact]
 	public void amuletShowsItsChargeAndFiresWhenFull(){
 		play("0\n0\n0\n0\n47");
