@@ -91,6 +91,14 @@ public class game : IDisposable {
 		Engine.runSeconds(seconds);
 	}
 
+	// Runs frames until done holds, for at most the given seconds; tells whether it came.
+	public static bool until(Func<bool> done, float seconds){
+		for(int f = 0; f < seconds * 30 && !done(); f++){
+			Engine.runFrames(1);
+		}
+		return done();
+	}
+
 	public void noErrors(){
 		Assert.DoesNotContain(log, l => l.Contains("Exception") || l.Contains("does not exist"));
 	}

@@ -62,12 +62,6 @@ public class level : game {
 		return l.ToArray();
 	}
 
-	static void until(Func<bool> done, float seconds){
-		for(int f = 0; f < seconds * 30 && !done(); f++){
-			Engine.runFrames(1);
-		}
-	}
-
 	// Lets a swap's line clear, then waits for the board to rest; gives the time of the last match.
 	static float settle(){
 		float last = 0;

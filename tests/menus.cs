@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -143,7 +142,7 @@ public class menus : game {
 		Assert.Equal(0.9f, soundmanager.Instance.bgm2.volume);
 		// a level stands still while its options are open
 		Application.LoadLevel("lvl01");
-		until(() => GameObject.Find("btnOptions").layer == 0, 30);
+		Assert.True(until(() => GameObject.Find("btnOptions").layer == 0, 30));
 		click("btnOptions", 2);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(MainGameScript.Instance.getPaused());
@@ -200,13 +199,5 @@ public class menus : game {
 		f.getBuild();
 		f.readTutSeq();
 		Assert.Equal(new[] { 3, 1, 1, 0 }, new[] { f.getPu2(), int.Parse(f.getbuilding(47)), f.getTutSeq(7), f.getTutSeq(8) });
-	}
-
-	// Runs frames until the condition holds, as a player waits for a button to come alive.
-	static void until(Func<bool> done, float seconds){
-		for(int i = 0; i < seconds * 30 && !done(); i++){
-			Engine.runFrames(1);
-		}
-		Assert.True(done());
 	}
 }

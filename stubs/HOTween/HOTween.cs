@@ -1,5 +1,5 @@
 // Replacement for the HOTween tweening library: HOTween.To moves the named properties or fields of a
-// target (float, Vector2, Vector3, Color; Quaternion through PlugQuaternion) from their values at the
+// target (Vector3, Color; Quaternion through PlugQuaternion) from their values at the
 // tween's start to the end values over scaled time, after an optional delay, along Penner ease curves.
 // A hidden DontDestroyOnLoad object "HOTween" steps every tween once per engine frame.
 using System;
@@ -123,7 +123,7 @@ namespace Holoville.HOTween.Core
 			ease = parms.ease;
 			overshoot = parms.overshoot;
 			foreach (KeyValuePair<string, object> kv in parms.props) {
-				object v = kv.Value is Quaternion q ? new PlugQuaternion(q.eulerAngles, ease) : kv.Value;
+				object v = kv.Value;
 				MemberInfo m = find(target.GetType(), kv.Key);
 				Type mt = m is PropertyInfo p ? p.PropertyType : m is FieldInfo f ? f.FieldType : null;
 				if (mt == null) continue; // the target has no such member
@@ -180,8 +180,6 @@ namespace Holoville.HOTween.Core
 		static float[] split(object v)
 		{
 			switch (v) {
-				case float f: return new float[] { f };
-				case Vector2 a: return new float[] { a.x, a.y };
 				case Vector3 a: return new float[] { a.x, a.y, a.z };
 				case Color c: return new float[] { c.r, c.g, c.b, c.a };
 			}
@@ -190,8 +188,6 @@ namespace Holoville.HOTween.Core
 
 		static object join(Type t, float[] a)
 		{
-			if (t == typeof(float)) return a[0];
-			if (t == typeof(Vector2)) return new Vector2(a[0], a[1]);
 			if (t == typeof(Vector3)) return new Vector3(a[0], a[1], a[2]);
 			return new Color(a[0], a[1], a[2], a[3]);
 		}

@@ -39,26 +39,6 @@ namespace UnityEngine
 			Engine.step(c);
 			return c;
 		}
-
-		public void StopCoroutine(Coroutine routine) { routine.done = true; }
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && c.e == routine) c.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.routines) if (c.owner == this) c.done = true;
-		}
-
-		public void Invoke(string methodName, float time) { StartCoroutine(invoke(methodName, time)); }
-
-		IEnumerator invoke(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Engine.call(this, methodName);
-		}
 	}
 
 	public sealed class Coroutine
@@ -83,7 +63,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { textures = new Dictionary<string, Texture2D>(source.textures); }
 		public void SetTexture(string propertyName, Texture2D texture) { textures[propertyName] = texture; }
-		public Texture2D GetTexture(string propertyName) { Texture2D t; textures.TryGetValue(propertyName, out t); return t; }
 	}
 
 	// Camera.main is a camera of its own, outside the scene; world and screen units are the same.
@@ -112,10 +91,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public int particleCount { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Emit(int count) { particleCount += count; }
 	}
 
 	public class ParticleEmitter : Component

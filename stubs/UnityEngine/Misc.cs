@@ -84,7 +84,7 @@ namespace UnityEngine
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
 	}
 
-	public enum TextureFormat { ARGB32, RGB24, DXT1, DXT5 }
+	public enum TextureFormat { DXT1 }
 
 	public class Texture2D : Object
 	{
@@ -97,24 +97,16 @@ namespace UnityEngine
 	// Reads a file:// URL or a plain path from disk at once, so it is always done.
 	public class WWW
 	{
-		public string url { get; private set; }
 		public string text { get; private set; } = "";
 		public byte[] bytes { get; private set; } = new byte[0];
-		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
-			try
+			if (File.Exists(path))
 			{
 				bytes = File.ReadAllBytes(path);
 				text = File.ReadAllText(path);
-			}
-			catch (Exception e)
-			{
-				error = e.Message;
 			}
 		}
 
