@@ -367,8 +367,8 @@ public class powerups : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// pu4 clears every normal, non-item gem of the chosen gem's colour, and the chosen gem is
-	/// matched first. Matches are gathered during the scan and applied only afterwards, so the scan
+	/// pu4 clears every normal, non-item gem of the chosen gem's colour, the chosen gem among
+	/// them. Matches are gathered during the scan and applied only afterwards, so the scan
 	/// isn't disturbed by the board changing.
 	/// </summary>
 	IEnumerator doPU4_(jewel thejewel1){
@@ -384,8 +384,6 @@ public class powerups : MonoBehaviour {
 
 
 
-		// An item is never cleared by a power-up, or it could no longer be collected.
-		if(thejewel1.getVariant() != jewel.jewelVariant.item) mgs.createMatch1(thejewel1);
 		mgs.createPuFx(thejewel1, 3);
 		
 		soundmanager.Instance.pu4.Play();

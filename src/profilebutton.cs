@@ -43,10 +43,10 @@ public class profilebutton : MonoBehaviour {
 				
 				StartCoroutine(tgs.LoadMap());
 			}else{
+				yield return StartCoroutine(profile.Instance.hide());
 				tgs.btnPlay.gameObject.layer = 2;
 				tgs.btnOptions.gameObject.layer = 2;
 				tgs.btnExit.gameObject.layer = 2;
-				yield return StartCoroutine(profile.Instance.hide());
 				StartCoroutine(tgs.theNewplayer.show());
 			}
 		}else{

@@ -117,7 +117,13 @@ public class scenes {
 		btn(t, "btnClose", buttons.buttonType.tutorial);
 		m.tut = t;
 		
-		// the clickable HUD sits left of the board, whose tile (i, j) lies at (6i, 6j)
+		// the board's bottom-left tile: tile (i, j) lies at (6i - 15, 6j - 30), new jewels come in at y 44
+		m.bltile = add<tk2dSprite>(m, "bltile");
+		m.bltile.transform.position = new Vector3(-15, -30, 0);
+		// the hint arrow is an animated sprite
+		m.hintJewel = add<tk2dSpriteAnimator>(m, "hintJewel");
+		m.hintJewel.gameObject.AddComponent<tk2dSprite>();
+		// the clickable HUD sits left of the board
 		m.btnOptions = btn(null, "btnOptions", buttons.buttonType.optionlvl);
 		m.btnOptions.transform.position = new Vector3(-50, 40, 0);
 		m.theAmulet = add<amulet>(null, "theAmulet");
@@ -184,6 +190,10 @@ public class scenes {
 			g.theParent = b;
 			g.transform.localPosition = new Vector3((i - 1) % 6 * 12 - 30, 10, 0);
 			set(b, g.name, g);
+		}
+		if(!isLevel){
+			b.txtnocoin = add<tk2dTextMesh>(b, "txtnocoin");
+			b.txtnocoin.text = "Not enough coins";
 		}
 		return b;
 	}

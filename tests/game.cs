@@ -81,7 +81,7 @@ public class game : IDisposable {
 		Engine.runSeconds(seconds);
 	}
 
-	// A mouse press and release at a world point, as a player clicks a board tile at (6i, 6j).
+	// A mouse press and release at a world point, as a player clicks.
 	public static void press(float x, float y, float seconds = 0.2f){
 		Engine.moveMouse(x, y);
 		Engine.runFrames(1);

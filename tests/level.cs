@@ -41,9 +41,14 @@ public class level : game {
 		}
 	}
 
+	// A press on board tile (i, j), which lies at (6i - 15, 6j - 30).
+	static void pick(int i, int j, float seconds = 0.2f){
+		press(6 * i - 15, 6 * j - 30, seconds);
+	}
+
 	static void swap(int i, int j, int i2, int j2){
-		press(6 * i, 6 * j);
-		press(6 * i2, 6 * j2, 0);
+		pick(i, j);
+		pick(i2, j2, 0);
 	}
 
 	static int score(){
@@ -167,7 +172,7 @@ public class level : game {
 		for(int k = 0; k < 55; k++){
 			Assert.Same(s[k % 11, k / 11], board[k % 11, k / 11].getJewel());
 			Vector3 p = s[k % 11, k / 11].transform.position;
-			Assert.Equal(new[] { k % 11 * 6f, k / 11 * 6f }, new[] { p.x, p.y });
+			Assert.Equal(new[] { k % 11 * 6f - 15, k / 11 * 6f - 30 }, new[] { p.x, p.y });
 		}
 		noErrors();
 	}
@@ -180,13 +185,13 @@ public class level : game {
 		Assert.False(find<powerups>("thePu3").renderer.enabled);
 		jewel[,] s = snap();
 		click("thePu1", 0);
-		press(18, 12, 2);
+		pick(3, 2, 2);
 		Assert.Equal("0", text("MainGameScript/txtpu1"));
 		Assert.True(cleared(s[3, 2]));
 		settle();
 		s = snap();
 		click("thePu1", 0);	// none left: the jewel clicked is only chosen
-		press(48, 12, 1);
+		pick(8, 2, 1);
 		Assert.Equal("0", text("MainGameScript/txtpu1"));
 		Assert.True(s[8, 2].getIsChoosed() && !cleared(s[8, 2]));
 		noErrors();
@@ -202,7 +207,7 @@ public class level : game {
 			paint();
 			jewel[,] s = snap();
 			click("thePu" + (n + 1), 0);
-			press(12, 12, wait[n]);
+			pick(2, 2, wait[n]);
 			for(int k = 0; k < 55; k++){
 				jewel g = s[k % 11, k / 11];
 				Assert.Equal(shape[n](k % 11, k / 11) && g.getVariant() != jewel.jewelVariant.item, cleared(g));
@@ -212,13 +217,17 @@ public class level : game {
 		noErrors();
 	}
 
-	// Power-up 4 fired on the item clears its colour and leaves the item to be collected.
+	// Power-up 4 clears its colour even right above the jewel clicked, and leaves an item of that colour.
 	[Fact]
-	public void powerUpFourLeavesTheItem(){
+	public void powerUpFourClearsTheColourAndLeavesTheItem(){
 		play("0\n0\n0\n1\n0");
-		jewel item = board[5, 10].getJewel();
+		paint(2, 3, 2);	// (2, 2) is 2 in the pattern
+		jewel above = board[2, 3].getJewel(), item = board[5, 10].getJewel();
+		item.setJewelType(2);
+		board[5, 10].setJewel(item);
 		click("thePu4", 0);
-		press(30, 60, 3);
+		pick(2, 2, 3);
+		Assert.True(cleared(above));
 		Assert.False(cleared(item));
 		Assert.Equal("1", text("MainGameScript/txtItemCnt"));
 		noErrors();
@@ -287,8 +296,9 @@ public class level : game {
 		paint(0, 0, 1, 1, 0, 1, 2, 0, 2, 3, 0, 1, 2, 1, 1);	// 1 1 2 1 below 1: moves for the hint
 		Vector3 p = hint(17);
 		Assert.InRange(Time.time - t, 13.9f, 15.2f);
-		Assert.InRange(p.x, 0, 24);
-		Assert.InRange(p.y, -2, 8);
+		Assert.InRange(p.x, -15, 9);
+		Assert.InRange(p.y, -32, -22);
+		Assert.True(find<tk2dSprite>("MainGameScript/hintJewel").renderer.enabled);	// the arrow is seen
 		noErrors();
 	}
 

@@ -76,6 +76,8 @@ public class menus : game {
 		click("TitleGameScript/changeprofile", 2);
 		click("theProfile/player2", 2);
 		Assert.Equal(15f, GameObject.Find("theNewplayer").transform.position.y);
+		click("TitleGameScript/btnPlay", 2);	// the title's Play is off under the panel
+		Assert.Equal("title", Engine.getSceneName());
 		foreach(string name in new[] { "  ", "#$%", "Ru by" }){
 			find<tk2dUITextInput>("theNewplayer/txtName").Text = name;
 			click("theNewplayer/btnOk");
@@ -89,6 +91,7 @@ public class menus : game {
 		click("theNewplayer/btnOk");
 		click("theNewplayer/btnTimed", 3);
 		Assert.Equal(new[] { "Ruby", "Jade" }, lines("playlist.dat"));
+		Assert.Equal("Jade", File.ReadAllText(file("currplay.dat")));
 		Assert.Equal("0", lines("prefs.dat")[3]);
 		Assert.Equal("map", Engine.getSceneName());
 		noErrors();

@@ -89,6 +89,7 @@ public class town : game {
 		Engine.moveMouse(30, 10);
 		Engine.runSeconds(1);
 		Assert.True(GameObject.Find("buildings/txtnocoin").renderer.enabled);
+		Assert.Equal("Not enough coins", text("buildings/txtnocoin"));
 		press(30, 10, 1);
 		Assert.Equal(new[] { "5", "3", "0" }, lines("Ruby.dat"));
 		Assert.Equal("0", lines("buildRuby.dat")[10]);

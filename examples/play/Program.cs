@@ -1,7 +1,7 @@
 // The host: it does the engine's part of running the game. It calls the game's start, runs frames,
 // relays mouse commands typed one a line on standard input, and prints the screen as text.
 // Usage: dotnet run --project examples/play -- [SAVEDIR]
-// Commands: wait S | click NAME | move X Y | press | type NAME TEXT | toggle NAME | show | sprites | quit
+// Commands: wait S | click NAME | move X Y | press | type NAME TEXT | slide NAME VALUE | toggle NAME | show | sprites | quit
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -45,6 +45,12 @@ class Program {
 					GameObject input = find(w[1]);
 					if(input){
 						input.GetComponent<tk2dUITextInput>().Text = w.Length > 2 ? w[2] : string.Empty;
+					}
+					break;
+				case "slide":
+					GameObject bar = find(w[1]);
+					if(bar){
+						bar.GetComponent<tk2dUIScrollbar>().Value = num(w[2]);
 					}
 					break;
 				case "show":
