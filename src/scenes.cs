@@ -120,9 +120,10 @@ public class scenes {
 		// the board's bottom-left tile: tile (i, j) lies at (6i - 15, 6j - 30), new jewels come in at y 44
 		m.bltile = add<tk2dSprite>(m, "bltile");
 		m.bltile.transform.position = new Vector3(-15, -30, 0);
-		// the hint arrow is an animated sprite
+		// the hint arrow is an animated sprite; it and the power-up cursors wait below the board
 		m.hintJewel = add<tk2dSpriteAnimator>(m, "hintJewel");
 		m.hintJewel.gameObject.AddComponent<tk2dSprite>();
+		m.hintJewel.transform.position = new Vector3(0, -50, 0);
 		// the clickable HUD sits left of the board
 		m.btnOptions = btn(null, "btnOptions", buttons.buttonType.optionlvl);
 		m.btnOptions.transform.position = new Vector3(-50, 40, 0);
@@ -133,6 +134,9 @@ public class scenes {
 			p.theType = (powerups.puType)k;
 			p.transform.position = new Vector3(5 * k - 56, -34, 0);
 			set(m, p.name, p);
+			tk2dSprite c = add<tk2dSprite>(m, "curPu" + k);
+			c.transform.position = new Vector3(0, -44, -9);
+			set(m, c.name, c);
 		}
 		
 		prefab<jewel>(m, "jewels");
