@@ -821,7 +821,7 @@ public class MainGameScript : MonoBehaviour
 					}
 					board[i_, j].thesprite.transform.rotation = Quaternion.Euler(new Vector3(-45,-180,-45));
 					TweenParms parms = new TweenParms();
-					parms.Prop("rotation",parms.Prop("rotation",new PlugQuaternion(new Vector3(0,0,0), EaseType.EaseOutQuad).Beyond360(false)));
+					parms.Prop("rotation", new PlugQuaternion(new Vector3(0,0,0), EaseType.EaseOutQuad).Beyond360(false));
 					HOTween.To(board[i_, j].thesprite.transform, 0.7f, parms);
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 1 )).Ease(EaseType.EaseOutCubic);
 					HOTween.To(board[i_, j].thesprite, 0.6f, parms );
@@ -839,7 +839,7 @@ public class MainGameScript : MonoBehaviour
 					}
 					board[i__, j].thesprite.transform.rotation = Quaternion.Euler(new Vector3(-45,180,45));
 					TweenParms parms = new TweenParms();
-					parms.Prop("rotation",parms.Prop("rotation",new PlugQuaternion(new Vector3(0,0,0), EaseType.EaseOutQuad).Beyond360(false)));
+					parms.Prop("rotation", new PlugQuaternion(new Vector3(0,0,0), EaseType.EaseOutQuad).Beyond360(false));
 					HOTween.To(board[i__, j].thesprite.transform, 0.7f, parms);
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 1 )).Ease(EaseType.EaseOutCubic);
 					HOTween.To(board[i__, j].thesprite, 0.6f, parms );
@@ -1651,7 +1651,7 @@ public class MainGameScript : MonoBehaviour
 					thejewel = board[i_, j].getJewel();
 					parms = new TweenParms();
 				
-					parms.Prop("rotation",parms.Prop("rotation",new PlugQuaternion(new Vector3(-45,-90,-45), EaseType.EaseOutQuad).Beyond360(true)));
+					parms.Prop("rotation", new PlugQuaternion(new Vector3(-45,-90,-45), EaseType.EaseOutQuad).Beyond360(true));
 					HOTween.To(board[i_, j].thesprite.transform, 0.8f, parms);
 					
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 0 )).Ease(EaseType.Linear);
@@ -1683,7 +1683,7 @@ public class MainGameScript : MonoBehaviour
 					thejewel = board[i__, j].getJewel();
 					parms = new TweenParms();
 					
-					parms.Prop("rotation",parms.Prop("rotation",new PlugQuaternion(new Vector3(-45,90,45), EaseType.EaseOutQuad).Beyond360(true)));
+					parms.Prop("rotation", new PlugQuaternion(new Vector3(-45,90,45), EaseType.EaseOutQuad).Beyond360(true));
 					HOTween.To(board[i__, j].thesprite.transform, 0.8f, parms);
 					
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 0 )).Ease(EaseType.Linear);

@@ -683,12 +683,11 @@ public class MapGameScript : MonoBehaviour
 		} catch (System.Exception e){
 			print (e.Message);
 		}
-		UnityEngine.ParticleSystem fx = (UnityEngine.ParticleSystem)Instantiate(buildfx,loc, new Quaternion(-90,0,0,0));
+		UnityEngine.ParticleSystem fx = (UnityEngine.ParticleSystem)Instantiate(buildfx,loc, Quaternion.Euler(new Vector3(-90,0,0)));
 		fx.Play();
 		yield return new WaitForSeconds(2f);
-		// The particle object is stopped but not destroyed, so each repair leaves one more
-		// instance in the scene.
 		fx.Stop();
+		Destroy(fx.gameObject,2f);
 
 	}
 }

@@ -106,7 +106,7 @@ public class SplashGameScript : MonoBehaviour
 	void animateSky() {
 		TweenParms parms = new TweenParms();
 		// Turns the sky camera 50 degrees about Y over 100 seconds.
-		parms.Prop("rotation", parms.Prop("rotation", new PlugQuaternion(new Vector3(0,50,0), EaseType.Linear).Beyond360(false)));
+		parms.Prop("rotation", new PlugQuaternion(new Vector3(0,50,0), EaseType.Linear).Beyond360(false));
 		HOTween.To(skyboxcam.transform, 100f, parms);
 	}
 	

@@ -30,8 +30,8 @@ public class building : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Buys this building if the saved coin count covers the cost. need and reward are only filled
-	/// in by OnMouseEnter, so a click with no hover first compares against 0.
+	/// Buys this building if the saved coin count covers the cost. need and reward are read again
+	/// here, so a press that comes without a hover first still pays the cost.
 	/// </summary>
 	void OnMouseDown(){
 		if (theParent.isLevel){
@@ -48,6 +48,9 @@ public class building : MonoBehaviour {
 		
 		fs fsnow = theParent.fs;
 		coin=fsnow.getCoin();
+		lvlsetting = new levelsetting();
+		need = lvlsetting.getNeedBuild(nomor);
+		reward = lvlsetting.getRewardBuild(nomor);
 		
 		if (coin>=need){
 			// Passing -need as the coin delta makes saveLevel subtract the cost from the saved
@@ -77,6 +80,7 @@ public class building : MonoBehaviour {
 			gameObject.SetActive(false);
 			
 			popup = theParent.buildpopup;
+			HOTween.Kill(popup.transform);
 			popup.transform.localScale=new Vector3(1,0,1);
 			MapGameScript.Instance.showBuildfx(transform.position+new Vector3(0,0,-1));
 		}

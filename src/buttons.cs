@@ -174,11 +174,12 @@ public class buttons : MonoBehaviour {
 	
 	/// <summary>
 	/// Waits one frame before reading the current sprite name, so spriteoriginal is empty until
-	/// then.
+	/// then. Animation clips are named after the sprite, as the tiles' and jewels' are.
 	/// </summary>
 	private IEnumerator Start () {
 		yield return null;
 		spriteoriginal = theSprite.CurrentSprite.name;
+		animori = spriteoriginal;
 	}
 	void OnMouseOver () {
 	}

@@ -470,10 +470,8 @@ public class powerups : MonoBehaviour {
 					thejewel = board[i, posy].getJewel();
 					
 					if(thejewel == null){
-						continue;
-					}	
-					
-					if(board[i, posy].getStatus() == tile.tileStatus.idle){
+					}
+					else if(board[i, posy].getStatus() == tile.tileStatus.idle){
 						if (thejewel.getVariant() == jewel.jewelVariant.item){							
 						}
 						else{

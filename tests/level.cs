@@ -199,7 +199,7 @@ public class level : game {
 
 	[Fact]
 	public void powerUpsClearAnAreaARowACrossAndAColour(){
-		play("1\n1\n1\n1\n0");
+		play("1\n1\n2\n1\n0");
 		Func<int, int, bool>[] shape = { (i, j) => Math.Abs(i - 2) < 2 && Math.Abs(j - 2) < 2, (i, j) => j == 2, (i, j) => i == 2 || j == 2, (i, j) => (i + 2 * j) % 5 == 1 };
 		float[] wait = { 0.8f, 1.4f, 1f, 0.7f };	// past the clear, before any refill lands
 		for(int n = 0; n < 4; n++){
@@ -214,6 +214,14 @@ public class level : game {
 			}
 			Engine.runSeconds(2.5f);
 		}
+		// top-row cells still empty after a line leave power-up 3 the column's cells of their index
+		paint(1, 0, 1, 2, 1, 1);
+		jewel[,] c = snap();
+		swap(2, 0, 2, 1);
+		until(() => board[0, 4].getJewel() == null, 3);
+		click("thePu3", 0);
+		pick(5, 4, 1);
+		Assert.True(cleared(c[5, 1]) && cleared(c[5, 2]));
 		noErrors();
 	}
 

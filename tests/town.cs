@@ -94,6 +94,16 @@ public class town : game {
 		Assert.Equal(new[] { "5", "3", "0" }, lines("Ruby.dat"));
 		Assert.Equal("0", lines("buildRuby.dat")[10]);
 		Assert.True(GameObject.Find("buildings/build06").activeSelf);
+		// hovered while the dialogue was up, it still asks its cost when pressed after
+		player("Ruby", level: 1, coins: 3);
+		Engine.moveMouse(0, -70);
+		open("map");
+		Engine.moveMouse(30, 10);
+		for(int k = 0; k < 3; k++){
+			click("MapGameScript/cutscene", 1.6f);
+		}
+		press(30, 10, 1);
+		Assert.Equal("0", lines("buildRuby.dat")[10]);
 		noErrors();
 	}
 

@@ -35,6 +35,7 @@ namespace Holoville.HOTween
 		public static void Init() { ensureUpdater(); }
 		public static void Init(bool permanentInstance, bool renameInstanceToCountTweens, bool allowOverwriteManager) { ensureUpdater(); }
 		public static void EnableOverwriteManager(bool enable) { ensureUpdater(); overwrite = enable; }
+		public static int Kill(object target) { return tweens.RemoveAll(t => ReferenceEquals(t.target, target)); }
 
 		// The parms are read now: later changes to the same TweenParms leave this tween alone.
 		public static void To(object target, float duration, TweenParms parms)
