@@ -1259,7 +1259,7 @@ public class MainGameScript : MonoBehaviour
 														board[i, j+2].getJewel(), 
 														board[i, j+3].getJewel(), 
 														board[i, j+4].getJewel(), true);
-														j = j+5;
+														j = j+4;
 														if(!adaMatch)
 														{
 															adaMatch = true;
@@ -1304,7 +1304,7 @@ public class MainGameScript : MonoBehaviour
 														board[i, j+1].getJewel(), 
 														board[i, j+2].getJewel(), 
 														board[i, j+3].getJewel(), true);
-													j= j+4;
+													j= j+3;
 													if(!adaMatch)
 													{
 														adaMatch = true;
@@ -1342,7 +1342,7 @@ public class MainGameScript : MonoBehaviour
 												createMatch3(board[i, j].getJewel(), 
 												board[i, j+1].getJewel(), 
 												board[i, j+2].getJewel(), true);
-												j = j+3;
+												j = j+2;
 											}
 										}
 									}
@@ -1391,7 +1391,7 @@ public class MainGameScript : MonoBehaviour
 														board[j+2, i].getJewel(), 
 														board[j+3, i].getJewel(), 
 														board[j+4, i].getJewel(), false);
-														j=j+5;
+														j=j+4;
 														if(!adaMatch)
 														{
 															adaMatch = true;
@@ -1436,7 +1436,7 @@ public class MainGameScript : MonoBehaviour
 													board[j+1, i].getJewel(), 
 													board[j+2, i].getJewel(), 
 													board[j+3, i].getJewel(), false);
-													j=j+4;
+													j=j+3;
 													if(!adaMatch)
 													{
 														adaMatch = true;
@@ -1474,7 +1474,7 @@ public class MainGameScript : MonoBehaviour
 												createMatch3(board[j, i].getJewel(), 
 												board[j+1, i].getJewel(), 
 												board[j+2, i].getJewel(), false);
-												j=j+3;
+												j=j+2;
 											}
 										}
 									}

@@ -156,6 +156,11 @@ public class level : game {
 		paint(0, 0, 5, 1, 0, 5, 2, 0, 1, 3, 0, 5, 4, 0, 5, 2, 1, 5);
 		swap(2, 0, 2, 1);
 		Assert.Equal(50, rises(1).First());
+		settle();
+		paint(0, 2, 1, 1, 2, 1, 2, 2, 1, 3, 2, 2, 4, 2, 2, 5, 2, 2, 3, 0, 2, 3, 1, 2);	// a row line right after another, and a column
+		jewel[,] s = snap();
+		Engine.runFrames(1);
+		Assert.Equal(8, new[] { 0, 1, 2, 3, 4, 5 }.Select(i => s[i, 2]).Concat(new[] { s[3, 0], s[3, 1] }).Count(cleared));
 		noErrors();
 	}
 
