@@ -1030,7 +1030,7 @@ public class MainGameScript : MonoBehaviour
 					hasDiamond = board[column,row].getJewel().getBounce();
 					board[column,row].emptyJewel();
 				}
-				else if((int)board[column,row].getStatus()==0)
+				else if(board[column,row].getStatus()==tile.tileStatus.idle)
 				{
 					// A jewel drops to the lowest waiting tile below it. That tile is marked
 					// waiting1 so no other jewel claims it, and the source tile becomes waiting so
@@ -1215,39 +1215,39 @@ public class MainGameScript : MonoBehaviour
 			{
 				for(int j=0;j<tiley;j++)
 				{
-					// Status cast to 0 is the idle state. Only idle tiles take part, so jewels
-					// still falling or already cleared are never matched again.
-					if((int)board[i, j].getStatus() == 0)
+					// Only idle tiles take part, so jewels still falling or already cleared are
+					// never matched again.
+					if(board[i, j].getStatus() == tile.tileStatus.idle)
 					{
 						// This bound keeps j+4 inside the column. The 4 and 3 passes below use
 						// tiley-3 and tiley-2 for j+3 and j+2.
 						if(j<tiley-4)
 						{
-							if((int)board[i, j+1].getStatus() == 0 &&
-								(int)board[i, j+2].getStatus() == 0 &&
-								(int)board[i, j+3].getStatus() == 0 &&
-								(int)board[i, j+4].getStatus() == 0)
+							if(board[i, j+1].getStatus() == tile.tileStatus.idle &&
+								board[i, j+2].getStatus() == tile.tileStatus.idle &&
+								board[i, j+3].getStatus() == tile.tileStatus.idle &&
+								board[i, j+4].getStatus() == tile.tileStatus.idle)
 							{
 								if(board[i, j].getJewelType() == board[i, j+1].getJewelType() &&
 								   board[i, j].getJewelType() == board[i, j+2].getJewelType() &&
 								   board[i, j].getJewelType() == board[i, j+3].getJewelType() &&
 								   board[i, j].getJewelType() == board[i, j+4].getJewelType())
 								{
-									// Only plain jewels (variant 0) and frozen ones can form a
+									// Only plain jewels and frozen ones can form a
 									// line. Items, stones and other variants block a match.
-									if((int)board[i, j].getJewel().getVariant() == 0
+									if(board[i, j].getJewel().getVariant() == jewel.jewelVariant.normal
 										|| board[i, j].getJewel().getVariant() == jewel.jewelVariant.frozen)
 									{
-										if((int)board[i, j+1].getJewel().getVariant() == 0
+										if(board[i, j+1].getJewel().getVariant() == jewel.jewelVariant.normal
 											|| board[i, j+1].getJewel().getVariant() == jewel.jewelVariant.frozen)
 										{
-											if((int)board[i, j+2].getJewel().getVariant() == 0
+											if(board[i, j+2].getJewel().getVariant() == jewel.jewelVariant.normal
 												|| board[i, j+2].getJewel().getVariant() == jewel.jewelVariant.frozen)
 											{
-												if((int)board[i, j+3].getJewel().getVariant() == 0
+												if(board[i, j+3].getJewel().getVariant() == jewel.jewelVariant.normal
 													|| board[i, j+3].getJewel().getVariant() == jewel.jewelVariant.frozen)
 												{
-													if((int)board[i, j+4].getJewel().getVariant() == 0
+													if(board[i, j+4].getJewel().getVariant() == jewel.jewelVariant.normal
 														|| board[i, j+4].getJewel().getVariant() == jewel.jewelVariant.frozen)
 													{
 														// Lines of five are searched before four and three.
@@ -1276,28 +1276,28 @@ public class MainGameScript : MonoBehaviour
 				}
 				for(int j=0;j<tiley;j++)
 				{
-					if((int)board[i, j].getStatus() == 0)
+					if(board[i, j].getStatus() == tile.tileStatus.idle)
 					{
 						if(j<tiley-3)
 						{
-							if((int)board[i, j+1].getStatus() == 0 &&
-								(int)board[i, j+2].getStatus() == 0 &&
-								(int)board[i, j+3].getStatus() == 0)
+							if(board[i, j+1].getStatus() == tile.tileStatus.idle &&
+								board[i, j+2].getStatus() == tile.tileStatus.idle &&
+								board[i, j+3].getStatus() == tile.tileStatus.idle)
 							{
 								if(board[i, j].getJewelType() == board[i, j+1].getJewelType() &&
 								   board[i, j].getJewelType() == board[i, j+2].getJewelType() &&
 								   board[i, j].getJewelType() == board[i, j+3].getJewelType())
 								{
-									if((int)board[i, j].getJewel().getVariant() == 0
+									if(board[i, j].getJewel().getVariant() == jewel.jewelVariant.normal
 										|| board[i, j].getJewel().getVariant() == jewel.jewelVariant.frozen)
 									{
-										if((int)board[i, j+1].getJewel().getVariant() == 0
+										if(board[i, j+1].getJewel().getVariant() == jewel.jewelVariant.normal
 											|| board[i, j+1].getJewel().getVariant() == jewel.jewelVariant.frozen)
 										{
-											if((int)board[i, j+2].getJewel().getVariant() == 0
+											if(board[i, j+2].getJewel().getVariant() == jewel.jewelVariant.normal
 												|| board[i, j+2].getJewel().getVariant() == jewel.jewelVariant.frozen)
 											{
-												if((int)board[i, j+3].getJewel().getVariant() == 0
+												if(board[i, j+3].getJewel().getVariant() == jewel.jewelVariant.normal
 													|| board[i, j+3].getJewel().getVariant() == jewel.jewelVariant.frozen)
 												{
 													createMatch4(board[i, j].getJewel(), 
@@ -1320,23 +1320,23 @@ public class MainGameScript : MonoBehaviour
 				}
 				for(int j=0;j<tiley;j++)
 				{
-					if((int)board[i, j].getStatus() == 0)
+					if(board[i, j].getStatus() == tile.tileStatus.idle)
 					{
 						if(j<tiley-2)
 						{
-							if((int)board[i, j+1].getStatus() == 0 &&
-								(int)board[i, j+2].getStatus() == 0)
+							if(board[i, j+1].getStatus() == tile.tileStatus.idle &&
+								board[i, j+2].getStatus() == tile.tileStatus.idle)
 							{
 								if(board[i, j].getJewelType() == board[i, j+1].getJewelType() &&
 								   board[i, j].getJewelType() == board[i, j+2].getJewelType())
 								{
-									if((int)board[i, j].getJewel().getVariant() == 0 
+									if(board[i, j].getJewel().getVariant() == jewel.jewelVariant.normal 
 										|| board[i, j].getJewel().getVariant() == jewel.jewelVariant.frozen)
 									{
-										if((int)board[i, j+1].getJewel().getVariant() == 0
+										if(board[i, j+1].getJewel().getVariant() == jewel.jewelVariant.normal
 											|| board[i, j+1].getJewel().getVariant() == jewel.jewelVariant.frozen)
 										{
-											if((int)board[i, j+2].getJewel().getVariant() == 0
+											if(board[i, j+2].getJewel().getVariant() == jewel.jewelVariant.normal
 												|| board[i, j+2].getJewel().getVariant() == jewel.jewelVariant.frozen)
 											{
 												createMatch3(board[i, j].getJewel(), 
@@ -1357,33 +1357,33 @@ public class MainGameScript : MonoBehaviour
 			{
 				for(int j=0;j<tilex;j++)
 				{
-					if((int)board[j, i].getStatus() == 0)
+					if(board[j, i].getStatus() == tile.tileStatus.idle)
 					{
 						if(j<tilex-4)
 						{
-							if((int)board[j+1, i].getStatus() == 0
-								&& (int)board[j+2, i].getStatus() == 0
-								&& (int)board[j+3, i].getStatus() == 0
-								&& (int)board[j+4, i].getStatus() == 0)
+							if(board[j+1, i].getStatus() == tile.tileStatus.idle
+								&& board[j+2, i].getStatus() == tile.tileStatus.idle
+								&& board[j+3, i].getStatus() == tile.tileStatus.idle
+								&& board[j+4, i].getStatus() == tile.tileStatus.idle)
 							{
 								if(board[j, i].getJewelType() == board[j+1, i].getJewelType() 
 									&& board[j, i].getJewelType() == board[j+2, i].getJewelType() 
 									&& board[j, i].getJewelType() == board[j+3, i].getJewelType()
 									&& board[j, i].getJewelType() == board[j+4, i].getJewelType())
 								{
-									if((int)board[j, i].getJewel().getVariant() == 0 
+									if(board[j, i].getJewel().getVariant() == jewel.jewelVariant.normal 
 										|| board[j, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 									{
-										if((int)board[j+1, i].getJewel().getVariant() == 0
+										if(board[j+1, i].getJewel().getVariant() == jewel.jewelVariant.normal
 											|| board[j+1, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 										{
-											if((int)board[j+2, i].getJewel().getVariant() == 0
+											if(board[j+2, i].getJewel().getVariant() == jewel.jewelVariant.normal
 												|| board[j+2, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 											{
-												if((int)board[j+3, i].getJewel().getVariant() == 0
+												if(board[j+3, i].getJewel().getVariant() == jewel.jewelVariant.normal
 													|| board[j+3, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 												{
-													if((int)board[j+4, i].getJewel().getVariant() == 0
+													if(board[j+4, i].getJewel().getVariant() == jewel.jewelVariant.normal
 														|| board[j+4, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 													{
 														createMatch5(board[j, i].getJewel(), 
@@ -1408,28 +1408,28 @@ public class MainGameScript : MonoBehaviour
 				}
 				for(int j=0;j<tilex;j++)
 				{
-					if((int)board[j, i].getStatus() == 0)
+					if(board[j, i].getStatus() == tile.tileStatus.idle)
 					{
 						if(j<tilex-3)
 						{
-							if((int)board[j+1, i].getStatus() == 0
-								&& (int)board[j+2, i].getStatus() == 0
-								&& (int)board[j+3, i].getStatus() == 0)
+							if(board[j+1, i].getStatus() == tile.tileStatus.idle
+								&& board[j+2, i].getStatus() == tile.tileStatus.idle
+								&& board[j+3, i].getStatus() == tile.tileStatus.idle)
 							{
 								if(board[j, i].getJewelType() == board[j+1, i].getJewelType() 
 									&& board[j, i].getJewelType() == board[j+2, i].getJewelType() 
 									&& board[j, i].getJewelType() == board[j+3, i].getJewelType())
 								{
-									if((int)board[j, i].getJewel().getVariant() == 0 
+									if(board[j, i].getJewel().getVariant() == jewel.jewelVariant.normal 
 										|| board[j, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 									{
-										if((int)board[j+1, i].getJewel().getVariant() == 0
+										if(board[j+1, i].getJewel().getVariant() == jewel.jewelVariant.normal
 											|| board[j+1, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 										{
-											if((int)board[j+2, i].getJewel().getVariant() == 0
+											if(board[j+2, i].getJewel().getVariant() == jewel.jewelVariant.normal
 												|| board[j+2, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 											{
-												if((int)board[j+3, i].getJewel().getVariant() == 0
+												if(board[j+3, i].getJewel().getVariant() == jewel.jewelVariant.normal
 													|| board[j+3, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 												{
 													createMatch4(board[j, i].getJewel(), 
@@ -1452,23 +1452,23 @@ public class MainGameScript : MonoBehaviour
 				}
 				for(int j=0;j<tilex;j++)
 				{
-					if((int)board[j, i].getStatus() == 0)
+					if(board[j, i].getStatus() == tile.tileStatus.idle)
 					{
 						if(j<tilex-2)
 						{
-							if((int)board[j+1, i].getStatus() == 0
-								&& (int)board[j+2, i].getStatus() == 0)
+							if(board[j+1, i].getStatus() == tile.tileStatus.idle
+								&& board[j+2, i].getStatus() == tile.tileStatus.idle)
 							{
 								if(board[j, i].getJewelType() == board[j+1, i].getJewelType() 
 									&& board[j, i].getJewelType() == board[j+2, i].getJewelType())
 								{
-									if((int)board[j, i].getJewel().getVariant() == 0 
+									if(board[j, i].getJewel().getVariant() == jewel.jewelVariant.normal 
 										|| board[j, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 									{
-										if((int)board[j+1, i].getJewel().getVariant() == 0
+										if(board[j+1, i].getJewel().getVariant() == jewel.jewelVariant.normal
 											|| board[j+1, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 										{
-											if((int)board[j+2, i].getJewel().getVariant() == 0
+											if(board[j+2, i].getJewel().getVariant() == jewel.jewelVariant.normal
 												|| board[j+2, i].getJewel().getVariant() == jewel.jewelVariant.frozen)
 											{
 												createMatch3(board[j, i].getJewel(), 
@@ -2113,7 +2113,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)board[i,j].getStatus() != 0)
+					if(board[i,j].getStatus() != tile.tileStatus.idle)
 					{
 						isidle = false;
 						break;
@@ -2159,7 +2159,7 @@ public class MainGameScript : MonoBehaviour
 						}	 	
 						// Tile type 0 is white. Only still-coloured tiles are picked for this
 						// group.
-						if((int)target.getTileType()==0 || (int)target.getStatus() != 0)
+						if(target.getTileType()==tile.tileType.white || target.getStatus() != tile.tileStatus.idle)
 						{
 							continue;
 						}
@@ -2194,7 +2194,7 @@ public class MainGameScript : MonoBehaviour
 							{
 								continue;
 							}	
-							if((int)target.getStatus() != 0)
+							if(target.getStatus() != tile.tileStatus.idle)
 							{
 								continue;
 							}
@@ -2223,7 +2223,7 @@ public class MainGameScript : MonoBehaviour
 					x = UnityEngine.Random.Range(0,tilex);
 					y = UnityEngine.Random.Range(0,tiley);
 					target = board[x,y];
-					if((int)target.getStatus() == 0 && target.getJewel().getVariant()!=jewel.jewelVariant.item)
+					if(target.getStatus() == tile.tileStatus.idle && target.getJewel().getVariant()!=jewel.jewelVariant.item)
 					{
 						targetidle = true;	
 					}
@@ -2239,7 +2239,7 @@ public class MainGameScript : MonoBehaviour
 		}
 		foreach(tile thetile in hittile)
 		{
-			if((int)thetile.getStatus()==0)
+			if(thetile.getStatus()==tile.tileStatus.idle)
 			{
 				ParticleSystem missiles = Instantiate(amulet_fxbase, theAmulet.transform.position+new Vector3(0,0,-5), new Quaternion(0,0,0,0)) as ParticleSystem;
 				TweenParms parms = new TweenParms();
@@ -2277,7 +2277,7 @@ public class MainGameScript : MonoBehaviour
 		
 		// The target is checked again on impact because the board may have changed during the 1.3
 		// s before the hit. Tiles that are busy, empty or holding an item are spared.
-		if(target.getJewel() && (int)target.getStatus() == 0 && target.getJewel().getVariant()!=jewel.jewelVariant.item)
+		if(target.getJewel() && target.getStatus() == tile.tileStatus.idle && target.getJewel().getVariant()!=jewel.jewelVariant.item)
 		{
 			createMatch1(target.getJewel());
 		}
@@ -2326,7 +2326,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)board[i,j].getTileType()!=0)
+					if(board[i,j].getTileType()!=tile.tileType.white)
 					{
 						allWhite = false;
 						break;
@@ -2356,7 +2356,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	 
-					if((int)board[i,j].getStatus() != 0)
+					if(board[i,j].getStatus() != tile.tileStatus.idle)
 					{
 						isidle = false;
 						break;
@@ -2471,12 +2471,12 @@ public class MainGameScript : MonoBehaviour
 				// (1,9) and (0,8).
 				for(int j=tiley-1;j>=tiley-i-1;j--)
 				{
-					if((int)board[i-ctr,j].getStatus() == 0)
+					if(board[i-ctr,j].getStatus() == tile.tileStatus.idle)
 					{
 						jewel theJewel = board[i-ctr,j].getJewel();
 						if(theJewel!=null)
 						{
-							if((int)theJewel.getVariant()==0 || theJewel.getVariant()==jewel.jewelVariant.frozen)
+							if(theJewel.getVariant()==jewel.jewelVariant.normal || theJewel.getVariant()==jewel.jewelVariant.frozen)
 							{
 								theJewel.shine();
 							}
@@ -2494,12 +2494,12 @@ public class MainGameScript : MonoBehaviour
 				int ctr=0;
 				for(int j=i-1;j>=0;j--)
 				{
-					if((int)board[tilex-1-ctr,j].getStatus() == 0)
+					if(board[tilex-1-ctr,j].getStatus() == tile.tileStatus.idle)
 					{
 						jewel theJewel = board[tilex-1-ctr,j].getJewel();
 						if(theJewel!=null)
 						{
-							if((int)theJewel.getVariant()==0 || theJewel.getVariant()==jewel.jewelVariant.frozen)
+							if(theJewel.getVariant()==jewel.jewelVariant.normal || theJewel.getVariant()==jewel.jewelVariant.frozen)
 							{
 								theJewel.shine();
 							}
@@ -2516,7 +2516,7 @@ public class MainGameScript : MonoBehaviour
 				// board is square.
 				for(int i=0;i<tiley;i++)
 				{
-					if((int)board[i,j].getStatus() == 0)
+					if(board[i,j].getStatus() == tile.tileStatus.idle)
 					{
 						if(board[i,j].getTileType()==tile.tileType.red 
 							|| board[i,j].getTileType()==tile.tileType.blue)
@@ -2584,7 +2584,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2607,8 +2607,8 @@ public class MainGameScript : MonoBehaviour
 					// completes three, so the hint goes on y+3.
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
 						&& thejewel.getJewelType() == thejewel3.getJewelType() 
-						&& (int)thejewel2.getVariant()==0
-						&& (int)thejewel3.getVariant()==0)
+						&& thejewel2.getVariant()==jewel.jewelVariant.normal
+						&& thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel3,"down"));
 						nomore = false;
@@ -2627,7 +2627,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2648,8 +2648,8 @@ public class MainGameScript : MonoBehaviour
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
 						&& thejewel.getJewelType() == thejewel3.getJewelType() 
-						&& (int)thejewel2.getVariant()==0
-						&& (int)thejewel3.getVariant()==0)
+						&& thejewel2.getVariant()==jewel.jewelVariant.normal
+						&& thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel3,"up"));
 						nomore = false;
@@ -2676,7 +2676,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2698,7 +2698,7 @@ public class MainGameScript : MonoBehaviour
 					// A jewel with two same-coloured jewels up-right of it forms a line when moved
 					// right into the neighbouring column.
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"right"));
 						nomore = false;
@@ -2716,7 +2716,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2736,7 +2736,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"right"));
 						nomore = false;
@@ -2763,7 +2763,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2784,7 +2784,7 @@ public class MainGameScript : MonoBehaviour
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
 						&& thejewel.getJewelType() == thejewel2.getJewelType()
-						&& (int)thejewel3.getVariant()==0)
+						&& thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"left"));
 						nomore = false;
@@ -2802,7 +2802,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2823,7 +2823,7 @@ public class MainGameScript : MonoBehaviour
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
 						&& thejewel.getJewelType() == thejewel2.getJewelType()
-						&& (int)thejewel3.getVariant()==0)
+						&& thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"left"));
 						nomore = false;
@@ -2850,7 +2850,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2872,7 +2872,7 @@ public class MainGameScript : MonoBehaviour
 					// This finds a gap in the middle. The neighbours above and below in the next
 					// column match, so moving this jewel right fills the gap.
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"right"));
 						nomore = false;
@@ -2899,7 +2899,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2919,7 +2919,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"left"));
 						nomore = false;
@@ -2946,7 +2946,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -2967,7 +2967,7 @@ public class MainGameScript : MonoBehaviour
 					}	
 					// This is the horizontal form of the split-line pattern at x, x+1 and x+3.
 					if(thejewel.getJewelType() == thejewel1.getJewelType() && thejewel.getJewelType() == thejewel3.getJewelType() 
-						&& (int)thejewel2.getVariant()==0 && (int)thejewel3.getVariant()==0)
+						&& thejewel2.getVariant()==jewel.jewelVariant.normal && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel3,"left"));
 						nomore = false;
@@ -2985,7 +2985,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3005,7 +3005,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() && thejewel.getJewelType() == thejewel3.getJewelType() 
-						&& (int)thejewel2.getVariant()==0 && (int)thejewel3.getVariant()==0)
+						&& thejewel2.getVariant()==jewel.jewelVariant.normal && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel3,"right"));
 						nomore = false;
@@ -3032,7 +3032,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3052,7 +3052,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"up"));
 						nomore = false;
@@ -3070,7 +3070,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3090,7 +3090,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"up"));
 						nomore = false;
@@ -3117,7 +3117,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3137,7 +3137,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"down"));
 						nomore = false;
@@ -3155,7 +3155,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3175,7 +3175,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"down"));
 						nomore = false;
@@ -3202,7 +3202,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3223,7 +3223,7 @@ public class MainGameScript : MonoBehaviour
 					}	
 					
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"up"));
 						nomore = false;
@@ -3250,7 +3250,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						continue;
 					}	
-					if((int)thejewel.getVariant()!=0)
+					if(thejewel.getVariant()!=jewel.jewelVariant.normal)
 					{
 						continue;
 					}
@@ -3270,7 +3270,7 @@ public class MainGameScript : MonoBehaviour
 						continue;
 					}	
 					if(thejewel.getJewelType() == thejewel1.getJewelType() 
-						&& thejewel.getJewelType() == thejewel2.getJewelType() && (int)thejewel3.getVariant()==0)
+						&& thejewel.getJewelType() == thejewel2.getJewelType() && thejewel3.getVariant()==jewel.jewelVariant.normal)
 					{
 						StartCoroutine(showJewelHint(thejewel,"down"));
 						nomore = false;

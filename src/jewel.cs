@@ -11,7 +11,6 @@ public class jewel : MonoBehaviour {
 	public tk2dSprite thesprite;
 	public tk2dSprite theFrozenSprite;
 	public tk2dSpriteAnimator theAnimation;
-	// normal must stay first, the board tests (int)variant == 0 for a plain jewel.
 	public enum jewelVariant{
 		normal, item, frozen, stone
 	}
