@@ -238,7 +238,7 @@ public class MapGameScript : MonoBehaviour
 			TweenParms parms = new TweenParms();
 			parms.Prop("position", new Vector3(0,-35,-1));
 			parms.Ease(EaseType.EaseOutQuad);
-			HOTween.To(lvlname.transform, (float)1.5f, parms);
+			HOTween.To(lvlname.transform, 1.5f, parms);
 		}
 		
 		// end of level name
@@ -385,7 +385,7 @@ public class MapGameScript : MonoBehaviour
 			TweenParms parms = new TweenParms();
 			parms.Prop("position", new Vector3(0,-44,-1));
 			parms.Ease(EaseType.EaseOutQuad);
-			HOTween.To(lvlname.transform, (float)1f, parms);
+			HOTween.To(lvlname.transform, 1f, parms);
 			
 			yield return new WaitForSeconds(1f);
 		}
