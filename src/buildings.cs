@@ -164,7 +164,7 @@ public class buildings : MonoBehaviour {
 			build06.gameObject.SetActive(true);
 			
 			for (int i=0;i<6;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -182,7 +182,7 @@ public class buildings : MonoBehaviour {
 			build12.gameObject.SetActive(true);
 			
 			for (int i=6;i<12;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -200,7 +200,7 @@ public class buildings : MonoBehaviour {
 			build18.gameObject.SetActive(true);
 			
 			for (int i=12;i<18;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -218,7 +218,7 @@ public class buildings : MonoBehaviour {
 			build24.gameObject.SetActive(true);
 			
 			for (int i=18;i<24;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -236,7 +236,7 @@ public class buildings : MonoBehaviour {
 			build30.gameObject.SetActive(true);
 			
 			for (int i=24;i<30;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -254,7 +254,7 @@ public class buildings : MonoBehaviour {
 			build36.gameObject.SetActive(true);
 			
 			for (int i=30;i<36;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -272,7 +272,7 @@ public class buildings : MonoBehaviour {
 			build42.gameObject.SetActive(true);
 			
 			for (int i=36;i<42;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -290,7 +290,7 @@ public class buildings : MonoBehaviour {
 			build48.gameObject.SetActive(true);
 			
 			for (int i=42;i<48;i++){
-				string arrbuild = fs.getbuilding(i).ToString();
+				string arrbuild = fs.getbuilding(i);
 				if (arrbuild == "1"){
 					buildinglist[i].gameObject.SetActive(false);
 				}
@@ -336,8 +336,8 @@ public class buildings : MonoBehaviour {
 			
 			
 			parms = new TweenParms();
-			parms.Prop("rotation", parms.Prop("rotation", 
-				new Holoville.HOTween.Plugins.PlugQuaternion(new Vector3(0,0,15), EaseType.EaseOutQuad).Beyond360(false)));
+			parms.Prop("rotation", 
+				new Holoville.HOTween.Plugins.PlugQuaternion(new Vector3(0,0,15), EaseType.EaseOutQuad).Beyond360(false));
 		 	
 			HOTween.To(b.theSprite.transform, 3, parms);
 		}
@@ -352,8 +352,8 @@ public class buildings : MonoBehaviour {
 			
 			
 			parms = new TweenParms();
-			parms.Prop("rotation", parms.Prop("rotation", 
-				new Holoville.HOTween.Plugins.PlugQuaternion(new Vector3(0,0,-5), EaseType.EaseOutQuad).Beyond360(false)));
+			parms.Prop("rotation", 
+				new Holoville.HOTween.Plugins.PlugQuaternion(new Vector3(0,0,-5), EaseType.EaseOutQuad).Beyond360(false));
 		 	
 			HOTween.To(b.theSprite.transform, 3, parms);
 		}
