@@ -934,8 +934,7 @@ public class MainGameScript : MonoBehaviour
 				newjewel.transform.localScale = new Vector3(1.25f,1.25f,1);
 				newjewel.thesprite.color= new Color( 1, 1, 1, 0 );
 				
-				TweenParms parms = new TweenParms();
-				parms = new TweenParms().Prop("localScale",new Vector3(1,1,1)).Ease(EaseType.EaseOutQuad);
+				TweenParms parms = new TweenParms().Prop("localScale",new Vector3(1,1,1)).Ease(EaseType.EaseOutQuad);
 				HOTween.To(newjewel.transform, 1.2f, parms );
 				
 				parms = new TweenParms().Prop("position", newjewel.getTile().transform.position+(new Vector3(0,0,-1))).Ease(EaseType.EaseOutBack, 1f);
@@ -1788,10 +1787,8 @@ public class MainGameScript : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.5f);
 		
-		parms = new TweenParms();
 		parms = new TweenParms().Prop("color",new Color(1,1,1,0)).Ease(EaseType.EaseInQuad);
 		HOTween.To(txt, 1.5f, parms);
-		parms = new TweenParms();
 		parms = new TweenParms().Prop("color2",new Color(1,1,1,0)).Ease(EaseType.EaseInQuad);
 		HOTween.To(txt, 1.5f, parms);
 
@@ -2387,10 +2384,9 @@ public class MainGameScript : MonoBehaviour
 		{
 			tut.tutClose();
 		}
-		TweenParms parms = new TweenParms();
 		thejewel.transform.position += new Vector3(0,0,-1);
 		
-		parms = new TweenParms().Prop("position",itempos.transform.position+new Vector3(0f,0f,-2)).Ease(EaseType.EaseInOutBack);
+		TweenParms parms = new TweenParms().Prop("position",itempos.transform.position+new Vector3(0f,0f,-2)).Ease(EaseType.EaseInOutBack);
 		HOTween.To(thejewel.transform, 3f, parms );
 		
 		parms = new TweenParms().Prop("rotation", new PlugQuaternion(new Vector3(0,0,360), EaseType.EaseInOutCubic).Beyond360(true));
@@ -3395,8 +3391,7 @@ public class MainGameScript : MonoBehaviour
 				{
 					Destroy(board[i,j].getJewel().theFrozenSprite.gameObject);
 				}
-				TweenParms parms = new TweenParms();
-				parms = new TweenParms().Prop("color",new Color(1,1,1,0));
+				TweenParms parms = new TweenParms().Prop("color",new Color(1,1,1,0));
 				HOTween.To(board[i,j].getJewel().thesprite, 0.8f, parms );
 				
 				yield return new WaitForSeconds(0.01f);
@@ -3503,8 +3498,7 @@ public class MainGameScript : MonoBehaviour
 				newjewel.transform.localScale = new Vector3(1.25f,1.25f,1);
 				newjewel.thesprite.color= new Color( 1, 1, 1, 0 );
 				
-				TweenParms parms = new TweenParms();
-				parms = new TweenParms().Prop("localScale",new Vector3(1,1,1)).Ease(EaseType.EaseOutQuad);
+				TweenParms parms = new TweenParms().Prop("localScale",new Vector3(1,1,1)).Ease(EaseType.EaseOutQuad);
 				HOTween.To(newjewel.transform, 1.2f, parms );
 				
 				parms = new TweenParms().Prop("position", newjewel.getTile().transform.position+(new Vector3(0,0,-1))).Ease(EaseType.EaseOutBack, 1f);
