@@ -728,21 +728,21 @@ public class MainGameScript : MonoBehaviour
 			currpos = startpos;
 		}
 		
-		string[] jewel1 = new string[tiley];
+		string[] lvl0jewels = new string[tiley];
 		
-		jewel1[10] = "12343566144";
-		jewel1[9] = "25225245541";
-		jewel1[8] = "21442463361";
-		jewel1[7] = "65525665265";
-		jewel1[6] = "35432514526";
+		lvl0jewels[10] = "12343566144";
+		lvl0jewels[9] = "25225245541";
+		lvl0jewels[8] = "21442463361";
+		lvl0jewels[7] = "65525665265";
+		lvl0jewels[6] = "35432514526";
 		
-		jewel1[5] = "26614145336";
-		jewel1[4] = "33563643535";
-		jewel1[3] = "65313436422";
-		jewel1[2] = "35432514526";
-		jewel1[1] = "64525665265";
+		lvl0jewels[5] = "26614145336";
+		lvl0jewels[4] = "33563643535";
+		lvl0jewels[3] = "65313436422";
+		lvl0jewels[2] = "35432514526";
+		lvl0jewels[1] = "64525665265";
 		
-		jewel1[0] = "33563643535";
+		lvl0jewels[0] = "33563643535";
 		
 		string[] lines;
 		// Where streamingAssetsPath is a URL, for example inside an archive, the file must be read
@@ -807,45 +807,45 @@ public class MainGameScript : MonoBehaviour
 		
 		// The reveal alternates columns from both edges toward the middle (0, 10, 1, 9, ...), each
 		// top to bottom.
-		int i_=0;
-		int i__=tilex-1;
+		int leftcol=0;
+		int rightcol=tilex-1;
 		for(int i=0;i<tilex;i++)
 		{
 			if(i%2==0)
 			{
 				for(int j=tiley-1;j>=0;j--)
 				{
-					if(board[i_, j].getTileType() == tile.tileType.hidden)
+					if(board[leftcol, j].getTileType() == tile.tileType.hidden)
 					{
 						continue;
 					}
-					board[i_, j].thesprite.transform.rotation = Quaternion.Euler(new Vector3(-45,-180,-45));
+					board[leftcol, j].thesprite.transform.rotation = Quaternion.Euler(new Vector3(-45,-180,-45));
 					TweenParms parms = new TweenParms();
 					parms.Prop("rotation", new PlugQuaternion(new Vector3(0,0,0), EaseType.EaseOutQuad).Beyond360(false));
-					HOTween.To(board[i_, j].thesprite.transform, 0.7f, parms);
+					HOTween.To(board[leftcol, j].thesprite.transform, 0.7f, parms);
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 1 )).Ease(EaseType.EaseOutCubic);
-					HOTween.To(board[i_, j].thesprite, 0.6f, parms );
+					HOTween.To(board[leftcol, j].thesprite, 0.6f, parms );
 					yield return new WaitForSeconds(0.01f);
 				}
-				i_++;
+				leftcol++;
 			}
 			else
 			{
 				for(int j=tiley-1;j>=0;j--)
 				{
-					if(board[i__, j].getTileType() == tile.tileType.hidden)
+					if(board[rightcol, j].getTileType() == tile.tileType.hidden)
 					{
 						continue;
 					}
-					board[i__, j].thesprite.transform.rotation = Quaternion.Euler(new Vector3(-45,180,45));
+					board[rightcol, j].thesprite.transform.rotation = Quaternion.Euler(new Vector3(-45,180,45));
 					TweenParms parms = new TweenParms();
 					parms.Prop("rotation", new PlugQuaternion(new Vector3(0,0,0), EaseType.EaseOutQuad).Beyond360(false));
-					HOTween.To(board[i__, j].thesprite.transform, 0.7f, parms);
+					HOTween.To(board[rightcol, j].thesprite.transform, 0.7f, parms);
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 1 )).Ease(EaseType.EaseOutCubic);
-					HOTween.To(board[i__, j].thesprite, 0.6f, parms );
+					HOTween.To(board[rightcol, j].thesprite, 0.6f, parms );
 					yield return new WaitForSeconds(0.01f);
 				}
-				i__--;
+				rightcol--;
 			}
 		}
 		
@@ -914,7 +914,7 @@ public class MainGameScript : MonoBehaviour
 					{
 						// Level 0 uses the fixed layout above, row j from the bottom, instead of
 						// random colours.
-						jewelType = Convert.ToInt16(jewel1[j].Substring(i,1));	
+						jewelType = Convert.ToInt16(lvl0jewels[j].Substring(i,1));	
 					}
 									
 					newjewel.setJewelType(jewelType);
@@ -1013,11 +1013,11 @@ public class MainGameScript : MonoBehaviour
 	
 	private void dropJewel()
 	{
-		bool hasDiamond;
+		bool hasBounce;
 		float myspeed;
 		for(int column=0;column<tilex;column++)
 		{
-			hasDiamond = false;
+			hasBounce = false;
 			for(int row=0;row<tiley;row++)
 			{
 				if(board[column,row].getStatus()==tile.tileStatus.empty)
@@ -1026,7 +1026,7 @@ public class MainGameScript : MonoBehaviour
 					// The bounce flag comes from the cleared jewel before its tile is emptied. It
 					// then applies to every jewel that falls later in this column during this
 					// pass.
-					hasDiamond = board[column,row].getJewel().getBounce();
+					hasBounce = board[column,row].getJewel().getBounce();
 					board[column,row].emptyJewel();
 				}
 				else if(board[column,row].getStatus()==tile.tileStatus.idle)
@@ -1048,7 +1048,7 @@ public class MainGameScript : MonoBehaviour
 								
 								tile atile = board[column,i];
 								
-								if(hasDiamond)
+								if(hasBounce)
 								{	
 									aj.setBounce();
 									// A bounced fall takes longer the farther it goes. Dropping
@@ -1506,7 +1506,7 @@ public class MainGameScript : MonoBehaviour
 				if(ctr>3)
 				{
 					StartCoroutine(tut.showTutEnum(3));
-					int i_=0;
+					int matchno=0;
 					cascadeCount++;
 					if(cascadeCount>1)
 					{
@@ -1524,18 +1524,18 @@ public class MainGameScript : MonoBehaviour
 						if(thejewel.getJewelType()==jeweltype)	
 						{
 							thejewel.setMatch4();
-							thejewel.setMatchDelay(i_);
+							thejewel.setMatchDelay(matchno);
 							clearTile(thejewel.getTile());
 							thejewel.getTile().setStatus(tile.tileStatus.empty);
 							setScore(cascadeCount*baseScore*2,thejewel.transform.position+new Vector3(0,0,-1));
 							thejewel.matchAnim();
-							i_++;
+							matchno++;
 						}
 					}
 				}
 				else if(ctr==3)
 				{
-					int i_=0;
+					int matchno=0;
 					cascadeCount++;
 					if(cascadeCount>1)
 					{
@@ -1552,11 +1552,11 @@ public class MainGameScript : MonoBehaviour
 						{
 							// The three jewels of a plain match get directions -1, 0 and 1, in
 							// list order, for their clear animation.
-							if(i_==0)
+							if(matchno==0)
 							{
 								thejewel.setMatchDir(-1);
 							}
-							else if(i_==1)
+							else if(matchno==1)
 							{
 								thejewel.setMatchDir(0);
 							}
@@ -1568,7 +1568,7 @@ public class MainGameScript : MonoBehaviour
 							thejewel.getTile().setStatus(tile.tileStatus.empty);
 							setScore(cascadeCount*baseScore,thejewel.transform.position+new Vector3(0,0,-1));
 							thejewel.matchAnim();
-							i_++;
+							matchno++;
 						}
 					}
 				}
@@ -1634,8 +1634,8 @@ public class MainGameScript : MonoBehaviour
 		
 		TweenParms parms = new TweenParms().Prop("position", new Vector3(-64, 0, 1)).Ease(EaseType.EaseInQuad);
 		HOTween.To(kiri.transform, 1.1f, parms);
-		int i_=0;
-		int i__=tilex-1;
+		int leftcol=0;
+		int rightcol=tilex-1;
 		for(int i=0;i<tilex;i++)
 		{
 			jewel thejewel;
@@ -1643,18 +1643,18 @@ public class MainGameScript : MonoBehaviour
 			{
 				for(int j=tiley-1;j>=0;j--)
 				{
-					if(board[i_, j].getTileType() == tile.tileType.hidden)
+					if(board[leftcol, j].getTileType() == tile.tileType.hidden)
 					{
 						continue;
 					}
-					thejewel = board[i_, j].getJewel();
+					thejewel = board[leftcol, j].getJewel();
 					parms = new TweenParms();
 				
 					parms.Prop("rotation", new PlugQuaternion(new Vector3(-45,-90,-45), EaseType.EaseOutQuad).Beyond360(true));
-					HOTween.To(board[i_, j].thesprite.transform, 0.8f, parms);
+					HOTween.To(board[leftcol, j].thesprite.transform, 0.8f, parms);
 					
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 0 )).Ease(EaseType.Linear);
-					HOTween.To(board[i_, j].thesprite, 0.7f, parms );
+					HOTween.To(board[leftcol, j].thesprite, 0.7f, parms );
 				
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 0 )).Ease(EaseType.EaseOutQuad);
 					HOTween.To(thejewel.thesprite, 1f, parms );
@@ -1669,24 +1669,24 @@ public class MainGameScript : MonoBehaviour
 					}
 					yield return new WaitForSeconds(0.01f);
 				}
-				i_++;
+				leftcol++;
 			}
 			else
 			{
 				for(int j=tiley-1;j>=0;j--)
 				{
-					if(board[i__, j].getTileType() == tile.tileType.hidden)
+					if(board[rightcol, j].getTileType() == tile.tileType.hidden)
 					{
 						continue;
 					}
-					thejewel = board[i__, j].getJewel();
+					thejewel = board[rightcol, j].getJewel();
 					parms = new TweenParms();
 					
 					parms.Prop("rotation", new PlugQuaternion(new Vector3(-45,90,45), EaseType.EaseOutQuad).Beyond360(true));
-					HOTween.To(board[i__, j].thesprite.transform, 0.8f, parms);
+					HOTween.To(board[rightcol, j].thesprite.transform, 0.8f, parms);
 					
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 0 )).Ease(EaseType.Linear);
-					HOTween.To(board[i__, j].thesprite, 0.7f, parms );
+					HOTween.To(board[rightcol, j].thesprite, 0.7f, parms );
 					
 					parms = new TweenParms().Prop("color", new Color( 1, 1, 1, 0 )).Ease(EaseType.EaseOutQuad);
 					HOTween.To(thejewel.thesprite, 1f, parms );
@@ -1701,7 +1701,7 @@ public class MainGameScript : MonoBehaviour
 					}
 					yield return new WaitForSeconds(0.01f);
 				}
-				i__--;
+				rightcol--;
 			}
 			yield return new WaitForSeconds(0.01f);
 		}
@@ -1802,11 +1802,11 @@ public class MainGameScript : MonoBehaviour
 	{
 		// This marks every jewel above j in its column up to the top row. Each of those tiles
 		// needs a jewel.
-		int j_ = j.getTile().getPosY()+1;
-		int i_ = j.getTile().getPosX();
-		for(int k=j_;k<tiley;k++)
+		int rowabove = j.getTile().getPosY()+1;
+		int col = j.getTile().getPosX();
+		for(int k=rowabove;k<tiley;k++)
 		{
-			board[i_, k].getJewel().setAboveMatch(true);
+			board[col, k].getJewel().setAboveMatch(true);
 		}
 	}
 		
@@ -2154,8 +2154,7 @@ public class MainGameScript : MonoBehaviour
 						{
 							continue;
 						}	 	
-						// Tile type 0 is white. Only still-coloured tiles are picked for this
-						// group.
+						// Only still-coloured tiles are picked for this group.
 						if(target.getTileType()==tile.tileType.white || target.getStatus() != tile.tileStatus.idle)
 						{
 							continue;
