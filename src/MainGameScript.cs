@@ -327,7 +327,7 @@ public class MainGameScript : MonoBehaviour
 		return pu4;		
 	}
 	
-	public void resetPu1()
+	public void usePu1()
 	{
 		// Each use decrements the count and saves it at once. At zero the button and its number
 		// are hidden.
@@ -340,7 +340,7 @@ public class MainGameScript : MonoBehaviour
 			txtpu1.renderer.enabled = false;
 		}
 	}
-	public void resetPu2()
+	public void usePu2()
 	{
 		pu2--;
 		fs.setPu2(pu2);
@@ -351,7 +351,7 @@ public class MainGameScript : MonoBehaviour
 			txtpu2.renderer.enabled = false;
 		}
 	}
-	public void resetPu3()
+	public void usePu3()
 	{
 		pu3--;
 		fs.setPu3(pu3);
@@ -362,7 +362,7 @@ public class MainGameScript : MonoBehaviour
 			txtpu3.renderer.enabled = false;
 		}
 	}
-	public void resetPu4()
+	public void usePu4()
 	{
 		pu4--;
 		fs.setPu4(pu4);

@@ -327,12 +327,12 @@ public class fs : MonoBehaviour {
 	}
 	
 	public void setOptions(){
-		string foldpath = Application.persistentDataPath+"/prefs.dat";
-		File.WriteAllText(foldpath, musicvol+"\n");
-		File.AppendAllText(foldpath, soundvol+"\n");
-		File.AppendAllText(foldpath, fullscreen+"\n");
-		File.AppendAllText(foldpath, zen+"\n");
-		File.AppendAllText(foldpath, hint+"\n");
+		string prefsfile = Application.persistentDataPath+"/prefs.dat";
+		File.WriteAllText(prefsfile, musicvol+"\n");
+		File.AppendAllText(prefsfile, soundvol+"\n");
+		File.AppendAllText(prefsfile, fullscreen+"\n");
+		File.AppendAllText(prefsfile, zen+"\n");
+		File.AppendAllText(prefsfile, hint+"\n");
 	}
 
 	/// <summary>

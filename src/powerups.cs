@@ -52,24 +52,24 @@ public class powerups : MonoBehaviour {
 
 
 
-		MainGameScript target = MainGameScript.Instance;
+		MainGameScript mgs = MainGameScript.Instance;
 
 
 
 
-		if(!target.getisplaying() || target.getIsPaused() || target.getIsWin() || target.getIsLose()){
+		if(!mgs.getisplaying() || mgs.getIsPaused() || mgs.getIsWin() || mgs.getIsLose()){
 			return;
 		}
 		
-		if(target.getLockJewel()){
+		if(mgs.getLockJewel()){
 			return;
 		}    
 
-		if(target.getPuLock()){
+		if(mgs.getPuLock()){
 			return;
 		}
 
-		if(target.getPuType() != powerups.puType.none){
+		if(mgs.getPuType() != powerups.puType.none){
 			return ;
 		}
 
@@ -80,96 +80,96 @@ public class powerups : MonoBehaviour {
 			
 			// Clicking the button also closes the tutorial step that points at it. Each type
 			// checks two step numbers.
-			if(target.tut.getSeq() == 6){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 6){
+				mgs.tut.tutClose();
 			}
 				
-			if(target.tut.getSeq() == 4){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 4){
+				mgs.tut.tutClose();
 			}
 				
 			// Like pu2 to pu4, pu1 refuses when its count is 0.
-			if(target.getPu1() == 0) return;
-			target.setPuType(theType);
+			if(mgs.getPu1() == 0) return;
+			mgs.setPuType(theType);
 
 			
 			soundmanager.Instance.jewel_click.Play();
 
-			StartCoroutine(target.setCursor(1));
-			target.resetPu1();
+			StartCoroutine(mgs.setCursor(1));
+			mgs.usePu1();
 			break;
 			
 		case powerups.puType.pu2:
 			
-			if(target.tut.getSeq() == 8){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 8){
+				mgs.tut.tutClose();
 			}
 			
-			if(target.tut.getSeq() == 11){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 11){
+				mgs.tut.tutClose();
 			}
 		
 			// The return comes after the tutorial check, so a step can still close even when there
 			// is no stock.
-			if(target.getPu2() == 0){
+			if(mgs.getPu2() == 0){
 
 				return;
 			}
 				
 			soundmanager.Instance.jewel_click.Play();
-			target.setPuType(theType);
+			mgs.setPuType(theType);
 
 			
 
-			StartCoroutine(target.setCursor(2));
+			StartCoroutine(mgs.setCursor(2));
 			
-			target.resetPu2();
+			mgs.usePu2();
 
 			break;
 			
 		case powerups.puType.pu3:
 			
-			if(target.tut.getSeq() == 9){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 9){
+				mgs.tut.tutClose();
 			}
 			
-			if(target.tut.getSeq() == 12){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 12){
+				mgs.tut.tutClose();
 			}
 				
-			if(target.getPu3() == 0){
+			if(mgs.getPu3() == 0){
 
 				return;
 			}
 			
 			soundmanager.Instance.jewel_click.Play();
-			target.setPuType(theType);
+			mgs.setPuType(theType);
 
-			StartCoroutine(target.setCursor(3));
+			StartCoroutine(mgs.setCursor(3));
 			
-			target.resetPu3();
+			mgs.usePu3();
 			break;
 			
 		case powerups.puType.pu4:
 			
-			if(target.tut.getSeq() == 10){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 10){
+				mgs.tut.tutClose();
 			}
 			
-			if(target.tut.getSeq() == 13){
-				target.tut.tutClose();
+			if(mgs.tut.getSeq() == 13){
+				mgs.tut.tutClose();
 			}
 				
-			if(target.getPu4() == 0){
+			if(mgs.getPu4() == 0){
 
 				return;
 			}
 				
 			soundmanager.Instance.jewel_click.Play();
-			target.setPuType(theType);
+			mgs.setPuType(theType);
 
-			StartCoroutine(target.setCursor(4));
-			target.resetPu4();
+			StartCoroutine(mgs.setCursor(4));
+			mgs.usePu4();
 			break;
 		}
 

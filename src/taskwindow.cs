@@ -110,14 +110,14 @@ public class taskwindow : MonoBehaviour
 			timeplay = mgs.getTimePlay();
 		}
 		
-		ParticleEmitter sparkels = (ParticleEmitter) Instantiate(sparkles_fxBase,txtScoreVal.transform.position + new Vector3(1.0f,0,-1.0f),this.transform.rotation);
-		sparkels.Emit();
+		ParticleEmitter sparkles = (ParticleEmitter) Instantiate(sparkles_fxBase,txtScoreVal.transform.position + new Vector3(1.0f,0,-1.0f),this.transform.rotation);
+		sparkles.Emit();
 		soundmanager.Instance.firework.Play();
 		txtScoreVal.text = score.ToString();
 		yield return new WaitForSeconds(1.0f);
 		
-		sparkels = (ParticleEmitter) Instantiate(sparkles_fxBase,txtTimeVal.transform.position + new Vector3(1.0f,0,-1.0f),this.transform.rotation);
-		sparkels.Emit();
+		sparkles = (ParticleEmitter) Instantiate(sparkles_fxBase,txtTimeVal.transform.position + new Vector3(1.0f,0,-1.0f),this.transform.rotation);
+		sparkles.Emit();
 		soundmanager.Instance.firework.Play();		
 		
 		// Minutes and seconds are each prefixed with "0" and cut to the last two characters, so
@@ -126,8 +126,8 @@ public class taskwindow : MonoBehaviour
 		
 		yield return new WaitForSeconds(1.0f);
 		
-		sparkels = (ParticleEmitter) Instantiate(sparkles_fxBase,txtTImeLeftVal.transform.position + new Vector3(1.0f,0,-1.0f),this.transform.rotation);
-		sparkels.Emit();
+		sparkles = (ParticleEmitter) Instantiate(sparkles_fxBase,txtTImeLeftVal.transform.position + new Vector3(1.0f,0,-1.0f),this.transform.rotation);
+		sparkles.Emit();
 		soundmanager.Instance.firework.Play();
 		
 		if (mgs.getIsWin())
@@ -195,8 +195,8 @@ public class taskwindow : MonoBehaviour
 			txtStar.text = "0";
 		}
 		
-		sparkels = (ParticleEmitter) Instantiate(sparkles_fxBase,btnClose.transform.position + new Vector3(0,0.0f,-1.0f),this.transform.rotation);
-		sparkels.Emit();
+		sparkles = (ParticleEmitter) Instantiate(sparkles_fxBase,btnClose.transform.position + new Vector3(0,0.0f,-1.0f),this.transform.rotation);
+		sparkles.Emit();
 		soundmanager.Instance.firework.Play();
 		
 		btnClose.renderer.enabled = true;
