@@ -45,11 +45,10 @@ public class levelsetting : MonoBehaviour {
 		return gold;
 	}
 	/// <summary>
-	/// The value is converted to text and then parsed back to an int. After setLevel, time holds
-	/// seconds, so a level up to 5 returns 360.
+	/// After setLevel, time holds whole seconds, so a level up to 5 returns 360.
 	/// </summary>
 	public int getTime(){
-		return int.Parse(time.ToString());
+		return (int)time;
 	}
 	
 	public bool getisFreeze(){

@@ -159,14 +159,14 @@ public class taskwindow : MonoBehaviour
 			
 			// Each pass adds 10 points and takes one second off the shown clock, so the count-up
 			// takes about one frame per second of time left.
-			while (bonuscnt < (score + int.Parse (timescore.ToString()))){
+			while (bonuscnt < (score + (int)timescore)){
 				bonuscnt += 10;
 				timelefttemp -= 1;
 				
 				// Clamps the last step so the total never passes score plus bonus.
-				if (bonuscnt > (score + int.Parse (timescore.ToString())))
+				if (bonuscnt > (score + (int)timescore))
 				{
-					bonuscnt = score + int.Parse (timescore.ToString());
+					bonuscnt = score + (int)timescore;
 				}
 				
 				txtTotalVal.text = bonuscnt.ToString();
